@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Has no behaviour of its own.
+/// </summary>
+public class GUIMessageBox : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
