@@ -48,9 +48,10 @@ public class GUIEndSplash : MonoBehaviour
         // Picks a message by distance in steps of 100, clamped to the last entry; for example 250
         // picks index 2.
         highscoreText.localisedStringData = highScoreMessages[Mathf.Clamp((_game.furthestDistanceTravelled / 100), 0, highScoreMessages.Length - 1)];
-        // A new best replaces that message, and under half the saved best shows the first
-        // bad-score message; both make the score pulse.
-        if (_game.furthestDistanceTravelled > SaveGameManager.prefsData.highScore)
+        // A new best replaces that message (the saved best was already raised to it when the bird
+        // fell, so equal counts), and under half the saved best shows the first bad-score message;
+        // both make the score pulse.
+        if (_game.furthestDistanceTravelled >= SaveGameManager.prefsData.highScore)
         {
             highscoreText.localisedStringData = highMessage[highIndex];
             iTween.ScaleTo(lblHighScore.gameObject, iTween.Hash("x", 1.3, "y", 1.3, "time", 0.85f, "easeType", iTween.EaseType.easeInOutCirc, "isLocal", true, "looptype", iTween.LoopType.pingPong));

@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
     {
         get
         {
-            return false;
+            return SaveGameManager.prefsData.isComment == 0;
         }
         set
         {
@@ -208,6 +208,7 @@ public class GameManager : MonoBehaviour
             return;
         }
         Instance = this;
+        FeatureBuster.LiveTune.LiveTuneClient.RequestSettings(OnLiveTuneSettingsReceived);
         CommentSet();
         if (Yodo1SDKManager.PrivacyAgree)
         {
@@ -343,6 +344,24 @@ public class GameManager : MonoBehaviour
 
                     playerHeight = player.transform.position.y;
                     furthestDistanceTravelled = (int)Mathf.Max(furthestDistanceTravelled, playerHeight);
+
+                    // Passing each mark raises its difficulty by a step, up to the max, and moves the
+                    // mark on; passing the wing mark spawns wings above the player.
+                    if (furthestDistanceTravelled > difficultHeightChange)
+                    {
+                        difficultyLevel.Value = Mathf.Min(difficultyLevel.Value + difficultyStep.Value, MaxDifficulty.Value);
+                        difficultHeightChange += difficultyHeightStep;
+                    }
+                    if (furthestDistanceTravelled > difficultyPlankChange)
+                    {
+                        plankDifficultyLevel.Value = Mathf.Min(plankDifficultyLevel.Value + plankDifficultyStep.Value, plankMaxDifficulty.Value);
+                        difficultyPlankChange += difficultyPlankStep;
+                    }
+                    if (furthestDistanceTravelled > wingSpawnScore)
+                    {
+                        SpawnWings();
+                        wingSpawnScore += WING_SPAWN_INTERVAL;
+                    }
 
                     // Height-bucket analytics fire only while beating the high score or during the
                     // tutorial rounds; the list keeps each bucket key to one event per round.
@@ -561,7 +580,7 @@ public class GameManager : MonoBehaviour
                     }
                     gameState = GameState.Game;
                     player.enabled = true;
-                    player.Attach();
+                    player.Attach(false);
                     break;
                 }
 
@@ -783,7 +802,7 @@ public class GameManager : MonoBehaviour
         {
             File.Delete(SaveGameManager.persistentDataPath);
             print("delete local save data");
-            SaveGameManager.saveData = new SaveGame();
+            SaveGameManager.prefsData = new SaveGame();
             SaveGameManager.Instance.SaveData();
             SceneManager.LoadScene("Main");
         }
@@ -1274,6 +1293,7 @@ public class GameManager : MonoBehaviour
         }
         wingList.Clear();
 
+        player.ResetPosition();
         Start();
         currentScore = 0;
         furthestDistanceTravelled = 0;

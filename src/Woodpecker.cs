@@ -988,6 +988,20 @@ public class Woodpecker : MonoBehaviour {
 
     [Header("Reseting")]
     public Vector3 resetPos;
+
+    /// <summary>
+    /// Puts the bird back where the scene started it, for a new round in place: unparented, still
+    /// and allowed to attach again.
+    /// </summary>
+    public void ResetPosition()
+    {
+        transform.SetParent(null);
+        transform.position = resetPos;
+        _rigidbody.velocity = Vector3.zero;
+        _rigidbody.isKinematic = true;
+        CanAttach = true;
+    }
+
     GameObject _nextTeleportTarget;
     public Transform boneTransform;
     /// <summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// Named locales, for comparing against LocalisationProvider.Locale.
+/// </summary>
+public static class LocalisationLocale
+{
+    public const LOCALE_ISO English = LOCALE_ISO.en;
+}

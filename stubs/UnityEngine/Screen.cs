@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.Screen: a fixed portrait phone screen of 1080 x 1920 pixels.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get { return 1080; } }
+        public static int height { get { return 1920; } }
+    }
+}
