@@ -49,6 +49,8 @@ public class PlankCache : MonoBehaviour
             position.y = highest + plankGap;
         }
         Plank plank = Instantiate(prefab, position, prefab.transform.rotation).GetComponent<Plank>();
+        // The prefab's own name, which the miss analytics report.
+        plank.name = prefab.name;
 
         if (!spawnTargets)
         {

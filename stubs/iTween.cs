@@ -1,7 +1,8 @@
 // Stand-in for the iTween tweening library: the calls the scripts make, written from those calls.
 // A tween is a component added to its target. After "delay" it moves one value (position, scale,
 // rotation, a punch or a plain float) to its end over "time" seconds of scaled time with its ease,
-// then sends "oncomplete" to "oncompletetarget" (default: the target) and removes itself.
+// then sends "oncomplete" to "oncompletetarget" (default: the target) and removes itself. A punch
+// shakes and comes back to where it started; "looptype" pingPong goes back and forth for ever.
 // Keys are case-insensitive. A tween with no "easetype" runs linear; with no "time" it lasts 1 s.
 using System;
 using System.Collections;
@@ -160,6 +161,8 @@ public class iTween : MonoBehaviour
             }
         }
 
+        // Tweens of objects gone with an engine reset are dropped.
+        running.RemoveAll(t => t == null);
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.args = new Hashtable();

@@ -44,7 +44,8 @@ namespace UnityEngine
         }
 
         // One frame of that many unscaled seconds: fixed steps (FixedUpdate, physics), Start,
-        // Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load.
+        // Update, coroutines, LateUpdate, destroys (before rendering, as Unity documents),
+        // end-of-frame coroutines (after rendering) and their destroys, a pending scene load.
         public static void Frame(float seconds)
         {
             Input.BeginFrame();
@@ -59,13 +60,15 @@ namespace UnityEngine
                 s_FixedTime -= Time.fixedDeltaTime;
                 RunStarts();
                 Time.m_InFixedStep = true;
-                try { Each("FixedUpdate"); Physics.Step(Time.fixedDeltaTime); }
-                finally { Time.m_InFixedStep = false; }
+                Each("FixedUpdate");
+                Physics.Step(Time.fixedDeltaTime);
+                Time.m_InFixedStep = false;
             }
             RunStarts();
             Each("Update");
             ResumeCoroutines(false);
             Each("LateUpdate");
+            ProcessDestroys();
             ResumeCoroutines(true);
             ProcessDestroys();
             if (SceneManager.s_Pending != null) LoadPendingScene();
@@ -163,9 +166,12 @@ namespace UnityEngine
             return found;
         }
 
+        // As Unity's console: the exception goes to standard error and to Application.logMessageReceived.
         internal static void LogException(Exception e)
         {
-            Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+            string condition = e.GetType().Name + ": " + e.Message;
+            Console.Error.WriteLine(condition + "\n" + e.StackTrace);
+            Application.CallLogCallback(condition, e.StackTrace, LogType.Exception);
         }
 
         static void RunStarts()
@@ -237,11 +243,8 @@ namespace UnityEngine
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
                 if (co.m_Done || co.m_Wait is WaitForEndOfFrame != endOfFrame) continue;
-                bool ready = co.m_Wait is WaitForEndOfFrame ? true
-                    : co.m_Wait is WaitForSeconds ? Time.frameCount > co.m_Frame && Time.time >= co.m_Until
-                    : co.m_Wait is Coroutine other ? other.m_Done
-                    : Time.frameCount > co.m_Frame;
-                if (ready) Step(co);
+                // null (or anything else) waits for the next frame; WaitForSeconds also for its time.
+                if (endOfFrame || (Time.frameCount > co.m_Frame && (!(co.m_Wait is WaitForSeconds) || Time.time >= co.m_Until))) Step(co);
             }
             s_Coroutines.RemoveAll(co => co.m_Done);
         }
@@ -314,16 +317,15 @@ namespace UnityEngine
             SceneManager.s_Pending = null;
             if (!SceneManager.s_Scenes.TryGetValue(name, out Action build))
             {
-                Console.Error.WriteLine("Scene '" + name + "' couldn't be loaded because it has not been registered.");
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
                 return;
             }
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.m_Parent == null && !go.m_Asset && !go.m_Keep) DestroyNow(go);
             ProcessDestroys();
             s_Building = true;
-            try { build(); }
-            catch (Exception e) { LogException(e); }
-            finally { s_Building = false; }
+            build();
+            s_Building = false;
             foreach (GameObject go in objects.ToArray()) Sync(go);
             ProcessDestroys();
         }

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -43,7 +41,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
         public int layer { get; set; }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public bool activeSelf { get { return m_Active; } }
         public bool activeInHierarchy
@@ -106,11 +103,6 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c is T t) return t;
             return default(T);
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -124,18 +116,16 @@ namespace UnityEngine
             T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            if (includeInactive || activeInHierarchy) Collect(m_Transform, includeInactive, list);
+            if (activeInHierarchy) Collect(m_Transform, list);
             return list.ToArray();
         }
-        static void Collect<T>(Transform t, bool includeInactive, List<T> list)
+        static void Collect<T>(Transform t, List<T> list)
         {
             foreach (Component c in t.gameObject.m_Components) if (c is T x) list.Add(x);
-            foreach (Transform child in t.m_Children)
-                if (includeInactive || child.gameObject.m_Active) Collect(child, includeInactive, list);
+            foreach (Transform child in t.m_Children) if (child.gameObject.m_Active) Collect(child, list);
         }
 
         public T GetComponentInParent<T>()
@@ -163,16 +153,13 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in m_Components.ToArray())
                 if (c is MonoBehaviour mb && EngineLoop.Send(mb, methodName, value)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Console.Error.WriteLine("SendMessage " + methodName + " has no receiver! (" + m_Name + ")");
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
         public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation); }
 
         public static void Destroy(Object obj) { EngineLoop.QueueDestroy(obj); }
@@ -56,7 +54,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineLoop.objects)
             {
                 if (!go.InScene || !go.activeInHierarchy) continue;
-                if (go is T g) return g;
                 foreach (Component c in go.m_Components) if (c is T t) return t;
             }
             return null;
@@ -68,14 +65,7 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, original.GetType(), typeof(Object), map);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CopyTree(src, map, pairs);
             foreach (var p in pairs)
@@ -129,7 +119,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     if (CopyValue(f.GetValue(from), engine, map, out object v)) f.SetValue(to, v);
                 }
@@ -157,7 +147,7 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
-            if (t.IsSerializable && t.Assembly != typeof(object).Assembly && !(v is Delegate))
+            if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !(v is Delegate))
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(t);
                 CopyFields(v, copy, t, typeof(object), map);

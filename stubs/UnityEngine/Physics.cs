@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     public class Physics
     {
@@ -13,7 +13,8 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        // The nearest hit among active, enabled, non-trigger colliders of the scene, not on layer 2.
+        // The nearest hit among active, enabled, non-trigger colliders of the scene, not on layer 2;
+        // on a tie the newest collider (one awaiting Destroy is still there, as in Unity).
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default(RaycastHit);
@@ -23,7 +24,7 @@ namespace UnityEngine
             {
                 if (c.isTrigger || c.gameObject.layer == 2) continue;
                 c.WorldBox(out Vector3 min, out Vector3 max);
-                if (Slab(origin, dir, min, max, out float d) && d <= maxDistance && (!hit || d < hitInfo.distance))
+                if (Slab(origin, dir, min, max, out float d) && d <= maxDistance && (!hit || d <= hitInfo.distance))
                 {
                     hit = true;
                     hitInfo = new RaycastHit(c, origin + dir * d, d);
@@ -125,21 +126,20 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
+        Vector3 m_Velocity;
+        bool m_IsKinematic;
+
+        // A kinematic body has no velocity of its own: setting one is ignored, and becoming
+        // kinematic stops it.
+        public Vector3 velocity { get { return m_IsKinematic ? Vector3.zero : m_Velocity; } set { if (!m_IsKinematic) m_Velocity = value; } }
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; if (value) m_Velocity = Vector3.zero; } }
         public float mass { get; set; } = 1f;
 
         // Only a non-kinematic body is pushed.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
     }
 

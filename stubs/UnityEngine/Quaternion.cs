@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Quaternion (called members only).
 // Euler angles follow Unity: a rotation of z degrees about Z, then x about X, then y about Y.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -30,12 +29,6 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-        public override bool Equals(object other) { return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -82,12 +75,6 @@ namespace UnityEngine
             if (d < 0) d += 360.0;
             float f = (float)d;
             return f >= 360f ? 0f : f;
-        }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString("F5", c) + ", " + y.ToString("F5", c) + ", " + z.ToString("F5", c) + ", " + w.ToString("F5", c) + ")";
         }
     }
 }
