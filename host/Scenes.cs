@@ -374,6 +374,8 @@ public static class Scenes
         graffiti.playerScoreShadow = Child("Score Shadow", graffiti.highScore, Vector3.zero).AddComponent<TextMesh>();
         graffiti.playerScoreHighlight = Child("Score Highlight", graffiti.highScore, Vector3.zero).AddComponent<TextMesh>();
         graffiti.basicTutorial = Child("Basic Tutorial", startWall.transform, new Vector3(4, 0, -0.6f)).transform;
+        RenderBounds renderBounds = startWall.AddComponent<RenderBounds>();
+        renderBounds.ShowCenter = renderBounds.DrawSphere = true;
 
         GameObject tutorial1 = MakePlank("Tutorial Plank 1", true, 12, 2, 0, ("TargetOuter", -3, 0, "1", 5), ("TargetOuter", 3, 0, "", 5), ("TargetOuter", -5, 0, "", 5));
         GameObject tutorial2 = MakePlank("Tutorial Plank 2", true, 12, 2, 0, ("TargetGuide", -3, 0, "", 0), ("TargetOuter", 3, 0, "1", 5), ("TargetOuter", -5, 0, "", 5));
@@ -462,6 +464,7 @@ public static class Scenes
         ScriptableSlider maxSlider = Ui("Slider (Max Drag Distance)", menu).AddComponent<ScriptableSlider>();
         maxSlider.floatVariable = maxDrag;
         maxSlider.maxValue = 20;
+        maxSlider.value = maxDrag.Value;
         maxSlider.onValueChanged.AddListener(maxSlider.OnUpdateValue);
         Ui("Label", maxSlider.transform).AddComponent<Text>();
 
@@ -469,6 +472,7 @@ public static class Scenes
         ScriptableSlider minSlider = Ui("Slider (Min Drag Distance)", menu).AddComponent<ScriptableSlider>();
         minSlider.floatVariable = minDrag;
         minSlider.maxValue = 20;
+        minSlider.value = minDrag.Value;
         minSlider.onValueChanged.AddListener(minSlider.OnUpdateValue);
         Ui("Label", minSlider.transform).AddComponent<Text>();
         ScriptableSliderListener listener = minSlider.gameObject.AddComponent<ScriptableSliderListener>();

@@ -784,6 +784,8 @@ public class GameManager : MonoBehaviour
 
     public void DeleteData()
     {
+        // The reload applies at the end of the frame, so its round counting runs before the reset.
+        ReloadScene();
         SaveGameManager.prefsData.highScore = 0;
         SaveGameManager.prefsData.gameCount = 0;
         SaveGameManager.prefsData.audio = true;
@@ -792,7 +794,6 @@ public class GameManager : MonoBehaviour
         // the tutorial after the reload.
         PlayerPrefs.SetInt("RoundCount", 0);
         PlayerPrefs.Save();
-        ReloadScene();
     }
 
     public void DeleteArchive()

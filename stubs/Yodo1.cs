@@ -2,7 +2,8 @@
 // the community, sharing and the store review page. Written from the game's calls (the scripts and
 // Yodo1SDKManager). Each call logs one line with Debug.Log and keeps in Yodo1Services what a test
 // reads. Ads are always loaded and a shown video always rewards; billing answers unpaid unless a
-// test has set Yodo1Services.PayForPurchases; a share succeeds only when its image file exists.
+// test has set Yodo1Services.PayForPurchases; a share succeeds only when its image file exists
+// and the player did not cancel it (Yodo1Services.CancelShares, set only by a test).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +28,8 @@ public static class Yodo1Services
     public static int CommunityOpened;
     // Billing charges only when set; only a test sets it.
     public static bool PayForPurchases;
+    // The player cancels the share sheet; only a test sets it.
+    public static bool CancelShares;
     public static bool LoggedIn;
 
     public static void Reset()
@@ -40,6 +43,7 @@ public static class Yodo1Services
         LeaderboardsOpened = 0;
         CommunityOpened = 0;
         PayForPurchases = false;
+        CancelShares = false;
         LoggedIn = false;
     }
 
@@ -208,7 +212,7 @@ public static class Yodo1Sharing
     /// </summary>
     public static void Share(Yodo1U3dConstants.Yodo1SNSType type, string text, string imagePath, Action<bool> onShared)
     {
-        bool shared = File.Exists(imagePath);
+        bool shared = File.Exists(imagePath) && !Yodo1Services.CancelShares;
         Yodo1Services.Shares.Add(text);
         Yodo1Services.Log("share " + type + " \"" + text + "\" " + imagePath + (shared ? "" : " (no image)"));
         onShared(shared);
