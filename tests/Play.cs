@@ -53,9 +53,6 @@ public class Play
     /// <summary>A full pull straight down and release: the bird jumps straight up.</summary>
     public void Jump() => Do("down 540 900", "move 540 910", "up");
 
-    /// <summary>Jumps and taps while flying past the plank one gap above.</summary>
-    public void JumpAndStick() { Jump(); Do("wait 0.5", "tap"); }
-
     /// <summary>Plays the tutorial round to a fall and goes home, so later rounds are normal ones.</summary>
     public void FinishTutorialRound()
     {
