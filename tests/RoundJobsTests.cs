@@ -62,7 +62,8 @@ public class RoundJobsTests
         Assert.Contains("Game Info", p.Screen);
         Assert.Contains("state=Game player=(0.00, 0.00, -1.00) holds=Start Wall camera=0.0 score=0", p.Screen);
         Assert.Equal(1, PlayerPrefs.GetInt("RoundCount"));
-        p.JumpAndStick();
+        p.Jump();
+        p.Do("wait 0.5", "down 540 900");
         Assert.Contains("holds=Easy Plank", p.Screen);
         p.Restart();
         Assert.Equal(1, p.Game.roundCount);
