@@ -13,8 +13,7 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        // The nearest hit among active, enabled, non-trigger colliders of the scene, not on layer 2;
-        // on a tie the newest collider (one awaiting Destroy is still there, as in Unity).
+        // The nearest hit among active, enabled, non-trigger colliders of the scene, not on layer 2.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default(RaycastHit);
@@ -24,7 +23,7 @@ namespace UnityEngine
             {
                 if (c.isTrigger || c.gameObject.layer == 2) continue;
                 c.WorldBox(out Vector3 min, out Vector3 max);
-                if (Slab(origin, dir, min, max, out float d) && d <= maxDistance && (!hit || d <= hitInfo.distance))
+                if (Slab(origin, dir, min, max, out float d) && d <= maxDistance && (!hit || d < hitInfo.distance))
                 {
                     hit = true;
                     hitInfo = new RaycastHit(c, origin + dir * d, d);
