@@ -45,8 +45,23 @@ public class GameHost
         for (int i = 0; i < count; i++) EngineLoop.Frame(FrameSeconds);
     }
 
-    /// <summary>Runs one command line and returns what it prints besides the log.</summary>
+    /// <summary>
+    /// Runs one command line and returns what it prints besides the log. As Unity's event system,
+    /// an exception thrown by what the command calls is logged and the game goes on.
+    /// </summary>
     public string Run(string line)
+    {
+        try { return Execute(line); }
+        catch (Exception e) { Debug.LogException(e); return ""; }
+    }
+
+    /// <summary>The program ends: the scripts get OnApplicationQuit.</summary>
+    public void Quit()
+    {
+        EngineLoop.Broadcast("OnApplicationQuit", null);
+    }
+
+    string Execute(string line)
     {
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return "";
@@ -217,6 +232,7 @@ public static class Program
             string output = host.Run(line);
             if (output.Length > 0) Console.WriteLine(output);
         }
+        host.Quit();
         return 0;
     }
 }

@@ -250,7 +250,7 @@ public static class Scenes
         Tutorial tutorial = Ui("Tutorial", canvas.transform).AddComponent<Tutorial>();
         tutorial.hintText = Label(tutorial.transform, "Hint", null);
         tutorial.hints = new[] { Str("TAP TO JUMP", "点击跳跃"), Str("TAP WHILE FLYING TO STICK", "飞行中点击抓住木板"),
-            Str("PULL BACK TO AIM", "向后拉来瞄准") };
+            Str("TAP TO STICK ON THE NEXT PLANK", "点击抓住下一块木板") };
         tutorial.gameObject.SetActive(false);
 
         Button debugButton = Btn(canvas.transform, "Debug", Str("DEBUG", "调试"), game.ToggleDebugOptions);
@@ -429,7 +429,11 @@ public static class Scenes
         return root;
     }
 
-    /// <summary>One widget of each tuning class, each on a variable the game uses.</summary>
+    /// <summary>
+    /// One widget of each tuning class, each on a real variable: fall multiplier and drag distances
+    /// are read by the bird; no script reads rotation lock or trunk spacing, and the game sets the
+    /// camera scroll speed anew each step.
+    /// </summary>
     static void MakeTuningWidgets(Transform menu)
     {
         GameObject fall = Ui("Fall Multiplier", menu);

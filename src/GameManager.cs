@@ -208,7 +208,6 @@ public class GameManager : MonoBehaviour
             return;
         }
         Instance = this;
-        FeatureBuster.LiveTune.LiveTuneClient.RequestSettings(OnLiveTuneSettingsReceived);
         CommentSet();
         if (Yodo1SDKManager.PrivacyAgree)
         {
@@ -216,6 +215,7 @@ public class GameManager : MonoBehaviour
             Yodo1SDKManager.Instance.AnalyticsData(StaticString.EventAnalyticsKey.entermainscene_first, "1");
         }
         roundCount = PlayerPrefs.GetInt("RoundCount");
+        FeatureBuster.LiveTune.LiveTuneClient.RequestSettings(OnLiveTuneSettingsReceived);
     }
     void OnLiveTuneSettingsReceived(string _settings, bool _isBaseline, string _segmentName)
     {
@@ -1170,6 +1170,7 @@ public class GameManager : MonoBehaviour
         // The score is set to -1 then 0 below; the second assignment is the one that stands.
         currentScore = -1;
         difficultyLevel.Value = 1;
+        difficultHeightChange = 80;
         plankDifficultyLevel.Value = 1;
         isTapticEnabled = SaveGameManager.prefsData.haptic;
         isAudioMuted = SaveGameManager.prefsData.audio;

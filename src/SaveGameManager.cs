@@ -48,4 +48,15 @@ public class SaveGameManager : MonoBehaviour
     {
         File.WriteAllText(persistentDataPath, JsonUtility.ToJson(prefsData));
     }
+
+    // The scripts change prefsData without saving: it is written when the app goes away.
+    void OnApplicationFocus(bool focus)
+    {
+        if (!focus) SaveData();
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveData();
+    }
 }

@@ -3,7 +3,8 @@
 // Yodo1SDKManager). Each call logs one line with Debug.Log and keeps in Yodo1Services what a test
 // reads. Ads are always loaded and a shown video always rewards; billing answers unpaid unless a
 // test has set Yodo1Services.PayForPurchases; a share succeeds only when its image file exists
-// and the player did not cancel it (Yodo1Services.CancelShares, set only by a test).
+// and the player did not cancel it (Yodo1Services.CancelShares, set only by a test); the community
+// has a main-menu notice only when a test sets Yodo1Services.MainMenuNotice.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +31,8 @@ public static class Yodo1Services
     public static bool PayForPurchases;
     // The player cancels the share sheet; only a test sets it.
     public static bool CancelShares;
+    // The community has a notice for the main menu; only a test sets it.
+    public static bool MainMenuNotice;
     public static bool LoggedIn;
 
     public static void Reset()
@@ -44,6 +47,7 @@ public static class Yodo1Services
         CommunityOpened = 0;
         PayForPurchases = false;
         CancelShares = false;
+        MainMenuNotice = false;
         LoggedIn = false;
     }
 
@@ -191,12 +195,12 @@ public static class Yodo1Community
     }
 
     /// <summary>
-    /// The community has no notice for the main menu.
+    /// True only when Yodo1Services.MainMenuNotice is set.
     /// </summary>
     public static bool HasMainMenuNotice()
     {
-        Yodo1Services.Log("community: no main menu notice");
-        return false;
+        Yodo1Services.Log("community: main menu notice " + Yodo1Services.MainMenuNotice);
+        return Yodo1Services.MainMenuNotice;
     }
 
     public static void ShowNotice(string placement)
@@ -212,9 +216,10 @@ public static class Yodo1Sharing
     /// </summary>
     public static void Share(Yodo1U3dConstants.Yodo1SNSType type, string text, string imagePath, Action<bool> onShared)
     {
-        bool shared = File.Exists(imagePath) && !Yodo1Services.CancelShares;
+        bool exists = File.Exists(imagePath);
+        bool shared = exists && !Yodo1Services.CancelShares;
         Yodo1Services.Shares.Add(text);
-        Yodo1Services.Log("share " + type + " \"" + text + "\" " + imagePath + (shared ? "" : " (no image)"));
+        Yodo1Services.Log("share " + type + " \"" + text + "\" " + imagePath + (shared ? "" : exists ? " (cancelled)" : " (no image)"));
         onShared(shared);
     }
 }

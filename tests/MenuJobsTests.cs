@@ -34,6 +34,9 @@ public class MenuJobsTests
         p.Do("key Escape");
         Assert.False(Blur);
         Assert.Contains("Play (button)", p.Screen);
+        p.Restart();
+        p.Do("click Settings");
+        Assert.Contains("Sound [on]", p.Screen);
     }
 
     [Fact]
@@ -141,6 +144,10 @@ public class MenuJobsTests
         Assert.Contains("Label \"Max Drag Distance: 15.00\"", screen);
         Assert.Contains("Label \"Fall Multiplier: 3\"", screen);
         Assert.Contains("Slider (Min Drag Distance) [2 in 0..15]", screen);
+        p.Host.Run("set Fall Multiplier Field abc");
+        Assert.Contains(p.Host.Log, l => l.StartsWith("FormatException"));
+        Assert.Equal(2.5f, p.Bird.fallMultiplier.Value);
+        Assert.Contains("Fall Multiplier Field", p.Host.Run("show"));
     }
 
     [Fact]
@@ -165,6 +172,13 @@ public class MenuJobsTests
         Assert.Equal("High", p.Game.liveTuneSettings.Quality_Name);
         Assert.NotNull(GameObject.Find("High"));
         Assert.Null(GameObject.Find("Low"));
+        p.FinishTutorialRound();
+        File.WriteAllText(Path.Combine(p.Data, "livetune.json"), "{\"Quality_Name\": ");
+        p.Host.Quit();
+        GameHost bad = new GameHost(p.Data, p.Seed);
+        Assert.Contains(bad.Log, l => l.Contains("Exception"));
+        Assert.Equal(1, p.Game.roundCount);
+        Assert.NotNull(GameObject.Find("Low"));
     }
 
     [Fact]

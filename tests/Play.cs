@@ -28,6 +28,7 @@ public class Play
     /// <summary>Quits and starts the program again on the same data folder.</summary>
     public void Restart()
     {
+        Host.Quit();
         Host = new GameHost(Data, Seed);
         AssertNoException();
     }

@@ -48,7 +48,9 @@ public class PlayJobsTests
         Assert.DoesNotContain("Best", p.Screen);
         Assert.Equal(new[] { 0f, 20f }, p.Game.trunkManager.activeTrunks.Select(t => t.transform.position.y));
         Assert.Equal(1, Yodo1Services.InterstitialsShown);
+        Yodo1Services.MainMenuNotice = true;
         p.FinishTutorialRound();
+        Assert.True(p.Logged("[SDK] community notice mainad"));
         p.Restart();
         GraffitiWall wall = p.Game.plankManager.activePlanks[0].GetComponent<GraffitiWall>();
         Assert.True(p.Saved.highScore > 0);
@@ -146,6 +148,11 @@ public class PlayJobsTests
         Assert.Equal(2, p.Game.trunkManager.activeTrunks.Count);
         Assert.Equal(new[] { 2f, 2f }, new[] { p.Game.difficultyLevel.Value, p.Game.plankDifficultyLevel.Value });
         Assert.False(p.Game.bestHeightGraphic.activeSelf);
+        p.Do("tap");
+        Until(p, () => p.Screen.Contains("Restart (button)"));
+        p.Do("click Restart", "wait 0.1");
+        Climb(p, () => At(p).y > 85);
+        Assert.Equal(2f, p.Game.difficultyLevel.Value);
     }
 
     [Fact]
@@ -201,6 +208,7 @@ public class PlayJobsTests
         Assert.Contains("Hint \"TAP WHILE FLYING TO STICK\"", p.Screen);
         p.Do("down 540 900", "up");
         Assert.Contains("planks=Start Wall@0,Tutorial Plank 1@6", p.Screen);
+        Assert.Contains("Hint \"TAP TO STICK ON THE NEXT PLANK\"", p.Screen);
         Until(p, () => At(p).y > 6);
         p.Do("tap");
         Assert.DoesNotContain("Hint", p.Screen);

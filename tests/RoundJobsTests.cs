@@ -79,6 +79,9 @@ public class RoundJobsTests
         Assert.Equal(new[] { "YOUR_LEADERBOARD_ID=7" }, Yodo1Services.ScoresSent);
         p.Restart();
         Assert.Equal(1, p.Game.roundCount);
+        Assert.Matches("planks=Start Wall@0,Easy Plank .@6,Easy Plank .@12$", p.Screen);
+        p.Do("click Play");
+        Assert.Contains("click_play=1", Yodo1Services.Events);
     }
 
     [Fact]
@@ -99,6 +102,7 @@ public class RoundJobsTests
         p.Do("focus off");
         Assert.Contains("PAUSED", p.Screen);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, p.Saved.playedCount);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Debug: each log line goes to standard output and to
-// Application.logMessageReceived.
+// Application.logMessageReceived (an exception to standard error, as the engine logs its own).
 using System;
 
 namespace UnityEngine
@@ -31,6 +31,11 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Write(message, LogType.Error);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            EngineLoop.LogException(exception);
         }
 
         static void Write(object message, LogType type)
