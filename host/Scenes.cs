@@ -468,7 +468,6 @@ public static class Scenes
         ScriptableSlider maxSlider = Ui("Slider (Max Drag Distance)", menu).AddComponent<ScriptableSlider>();
         maxSlider.floatVariable = maxDrag;
         maxSlider.maxValue = 20;
-        maxSlider.value = maxDrag.Value;
         maxSlider.onValueChanged.AddListener(maxSlider.OnUpdateValue);
         Ui("Label", maxSlider.transform).AddComponent<Text>();
 
@@ -476,7 +475,6 @@ public static class Scenes
         ScriptableSlider minSlider = Ui("Slider (Min Drag Distance)", menu).AddComponent<ScriptableSlider>();
         minSlider.floatVariable = minDrag;
         minSlider.maxValue = 20;
-        minSlider.value = minDrag.Value;
         minSlider.onValueChanged.AddListener(minSlider.OnUpdateValue);
         Ui("Label", minSlider.transform).AddComponent<Text>();
         ScriptableSliderListener listener = minSlider.gameObject.AddComponent<ScriptableSliderListener>();

@@ -12,8 +12,8 @@ public class ScriptableSlider : Slider
     {
         base.Start();
 
-        // Pushes the stored value through the handler to build the label, but the label shows the
-        // slider's own value.
+        // Moves the slider to the stored value and pushes it through the handler to build the label.
+        value = floatVariable.Value;
         OnUpdateValue(floatVariable.Value);
     }
 

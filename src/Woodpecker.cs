@@ -189,19 +189,17 @@ public class Woodpecker : MonoBehaviour {
 
     private void Start()
     {
-        _inputHandler = InputEventNS.InputEvent.AddListenerTouchOrMouse(OnTouchDown, OnTouchDrag, OnTouchUp, 3f);
         oldJump = SaveGameManager.prefsData.jump;
     }
 
     private void OnEnable()
     {
-
+        _inputHandler = InputEventNS.InputEvent.AddListenerTouchOrMouse(OnTouchDown, OnTouchDrag, OnTouchUp, 3f);
         
     }
 
     /// <summary>
-    /// The input listener is removed on disable but only added in Start, so re-enabling does not
-    /// restore input.
+    /// The input listener is added on enable and removed on disable.
     /// </summary>
     public void OnDisable()
     {

@@ -144,6 +144,8 @@ public class MenuJobsTests
         Assert.Contains("Label \"Max Drag Distance: 15.00\"", screen);
         Assert.Contains("Label \"Fall Multiplier: 3\"", screen);
         Assert.Contains("Slider (Min Drag Distance) [2 in 0..15]", screen);
+        p.Do("click Delete Data", "wait 0.1", "click Debug", "wait 0.1");
+        Assert.Contains("Slider (Max Drag Distance) [15 in 0..20]", p.Screen);
         p.Host.Run("set Fall Multiplier Field abc");
         Assert.Contains(p.Host.Log, l => l.StartsWith("FormatException"));
         Assert.Equal(2.5f, p.Bird.fallMultiplier.Value);

@@ -79,6 +79,8 @@ public class PlayJobsTests
         p.Do("click Play", "tap", "wait 0.3");
         Assert.True(At(p).x == 0 && At(p).y > 3);
         p = Normal();
+        p.Bird.enabled = false;
+        p.Bird.enabled = true;
         p.Do("down 540 900", "move 700 900");
         Assert.True(p.Bird.trajectoryRenderer.gameObject.activeSelf && p.Bird.trajectoryRenderer.positionCount > 0);
         p.Do("up", "wait 0.3");
