@@ -16,25 +16,11 @@ public class Target : MonoBehaviour
 
 	private void Start()
 	{
-		Plank component = transform.parent.GetComponent<Plank>();
-		_isTutorial = component != null && component.TutTargets;
+		Plank plank = transform.parent.GetComponent<Plank>();
+		_isTutorial = plank != null && plank.TutTargets;
 
 		// The target grows from zero to its authored local scale over 0.65 seconds.
-		iTween.ScaleFrom(base.gameObject, iTween.Hash(new object[12]
-				{
-					"x",
-					0,
-					"y",
-					0,
-					"z",
-					0,
-					"isLocal",
-					true,
-					"time",
-					0.65f,
-					"easeType",
-					iTween.EaseType.easeOutBack
-				}));
+		iTween.ScaleFrom(gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "isLocal", true, "time", 0.65f, "easeType", iTween.EaseType.easeOutBack));
 	}
 
 	private void Update()
@@ -61,21 +47,7 @@ public class Target : MonoBehaviour
 
 	public void Shrink()
 	{
-		iTween.ScaleTo(base.gameObject, iTween.Hash(new object[12]
-		{
-			"x",
-			0,
-			"y",
-			0,
-			"z",
-			0,
-			"isLocal",
-			true,
-			"time",
-			0.65f,
-			"easeType",
-			iTween.EaseType.easeOutBack
-		}));
+		iTween.ScaleTo(gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "isLocal", true, "time", 0.65f, "easeType", iTween.EaseType.easeOutBack));
 	}
 
 	public void DestroySelf()
@@ -98,7 +70,7 @@ public class Target : MonoBehaviour
 		}
 
 		// This needs a Plank on this object or one of its ancestors.
-		GetComponentInParent<Plank>().activeTargets.Remove(base.gameObject);
-		Object.Destroy(base.gameObject);
+		GetComponentInParent<Plank>().activeTargets.Remove(gameObject);
+		Destroy(gameObject);
 	}
 }
