@@ -215,7 +215,7 @@ public class GameManager : MonoBehaviour
             Yodo1SDKManager.Instance.AnalyticsData(StaticString.EventAnalyticsKey.entermainscene_first, "1");
         }
         roundCount = PlayerPrefs.GetInt("RoundCount");
-        FeatureBuster.LiveTune.LiveTuneClient.RequestSettings(OnLiveTuneSettingsReceived);
+        LiveTuneClient.RequestSettings(OnLiveTuneSettingsReceived);
     }
     void OnLiveTuneSettingsReceived(string _settings, bool _isBaseline, string _segmentName)
     {
@@ -367,11 +367,11 @@ public class GameManager : MonoBehaviour
                     // tutorial rounds; the list keeps each bucket key to one event per round.
                     if (furthestDistanceTravelled > highScore || playedCount == 0 || (roundCount == 0))
                     {
-                        string análticsKey = StaticString.TutorialAverageTravelledScore(furthestDistanceTravelled, StaticString.NewTutorialAnalyticsKey.tutoriallevel_score);
-                        if (!tutorialAnalyticsScore.Contains(análticsKey))
+                        string analyticsKey = StaticString.TutorialAverageTravelledScore(furthestDistanceTravelled, StaticString.NewTutorialAnalyticsKey.tutoriallevel_score);
+                        if (!tutorialAnalyticsScore.Contains(analyticsKey))
                         {
-                            Yodo1SDKManager.Instance.AnalyticsData(análticsKey, "1");
-                            tutorialAnalyticsScore.Add(análticsKey);
+                            Yodo1SDKManager.Instance.AnalyticsData(analyticsKey, "1");
+                            tutorialAnalyticsScore.Add(analyticsKey);
                         }
                     }
 
@@ -701,7 +701,7 @@ public class GameManager : MonoBehaviour
         // Wings appear 30 units above the player at a random x between -4 and 4, in front of the
         // scene at z -4.
         float xPosition = UnityEngine.Random.Range(-4, 4f);
-        GameObject go = (GameObject)Instantiate(wingObject, new Vector3(xPosition, player.transform.position.y + 30f, -4), Quaternion.identity);
+        GameObject go = Instantiate(wingObject, new Vector3(xPosition, player.transform.position.y + 30f, -4), Quaternion.identity);
         wingList.Add(go);
     }
 
@@ -894,9 +894,8 @@ public class GameManager : MonoBehaviour
 
     public void FPSToggle(bool _value)
     {
-        bool temp = _value;
         SaveGameManager.prefsData.fps = _value;
-        if (temp == true)
+        if (_value == true)
         {
             fpsCounter.SetActive(true);
         }
