@@ -84,7 +84,7 @@ public class Woodpecker : MonoBehaviour {
     {
         get
         {
-            return _attachedPlank != null ? true : false;
+            return _attachedPlank != null;
         }
     }
 
@@ -272,7 +272,7 @@ public class Woodpecker : MonoBehaviour {
         }
         if (trajectoryRenderer != null && trajectoryRenderer.gameObject.activeSelf && !Teleporting && !Boosting)
         {
-            DrawTraject(-_dragDirection * velocityMultiplier.Value);
+            DrawTrajectory(-_dragDirection * velocityMultiplier.Value);
         }
         // The clamp runs after every velocity change above, so maxVelocity also bounds the added
         // fall speed.
@@ -350,7 +350,6 @@ public class Woodpecker : MonoBehaviour {
             // The x tilt is then forced to -75, overriding the angle set just above.
             _anchor.localEulerAngles = new Vector3( -75, _anchor.localEulerAngles.y, _anchor.localEulerAngles.z);
 
-            float value = Mathf.Min(maxDragDistance.Value - minDragDistance.Value, _dragDirection.magnitude) / (maxDragDistance.Value - minDragDistance.Value);
 
             if (_dragDirection.magnitude > maxDragDistance.Value - 20)
             {
@@ -437,7 +436,6 @@ public class Woodpecker : MonoBehaviour {
 
                 _anchor.localEulerAngles = new Vector3(-75, _anchor.localEulerAngles.y, _anchor.localEulerAngles.z);
                 _anchor.transform.Rotate( Vector3.forward * (Mathf.Rad2Deg * angle + -90f),Space.Self);
-                float value = Mathf.Min(maxDragDistance.Value - minDragDistance.Value, _dragDirection.magnitude) / (maxDragDistance.Value - minDragDistance.Value);
             }
 
             if (_canPlayPullSfx && _dragDirection.magnitude > minDragDistance.Value)
@@ -446,11 +444,11 @@ public class Woodpecker : MonoBehaviour {
                 _canPlayPullSfx = false;
             }
 
-            // b_DragBgin makes the drag analytics fire once per gesture, the first time the drag
+            // b_DragBegin makes the drag analytics fire once per gesture, the first time the drag
             // passes the minimum.
-            if (!b_DragBgin && _dragDirection.magnitude > minDragDistance.Value)
+            if (!b_DragBegin && _dragDirection.magnitude > minDragDistance.Value)
             {
-                b_DragBgin = true;
+                b_DragBegin = true;
                 // The tutorial variant fires only once per session, on the very first played game;
                 // after that the regular key is used.
                 if (_gameManager.gameState == GameState.Game && _gameManager.playedCount == 0 && !tutorialDraged)
@@ -465,7 +463,7 @@ public class Woodpecker : MonoBehaviour {
             }
         }
     }
-    bool b_DragBgin;
+    bool b_DragBegin;
     Vector2 startPos;
 
     public void OnTouchUp(InputEventNS.InputHandler _input)
@@ -487,9 +485,9 @@ public class Woodpecker : MonoBehaviour {
 
                 trajectoryRenderer.gameObject.SetActive(false);
 
-                if (b_DragBgin)
+                if (b_DragBegin)
                 {
-                    b_DragBgin = false;
+                    b_DragBegin = false;
                     if (_gameManager.gameState == GameState.Game && _gameManager.playedCount == 0 && !tutorialReleased)
                     {
                         if (_dragDirection.magnitude <= minDragDistance.Value)
@@ -569,9 +567,7 @@ public class Woodpecker : MonoBehaviour {
                                 Target target = _hit.transform.gameObject.GetComponentInParent<Target>();
                                 Yodo1SDKManager.Instance.AnalyticsData(StaticString.GetLandKey(target.comboText), "1");
                                 ResolveParent();
-                                // bonusValue is converted to a string and parsed back to an int,
-                                // which throws if its text is not an integer.
-                                _gameManager.ShowPopUp(0, int.Parse(target.bonusValue.ToString()), "NICE!");
+                                _gameManager.ShowPopUp(0, target.bonusValue, "NICE!");
                                 break;
                             case "TargetPower":
                                 Yodo1SDKManager.Instance.AnalyticsData(StaticString.EventAnalyticsKey.land_magic, "1");
@@ -754,7 +750,7 @@ public class Woodpecker : MonoBehaviour {
     {
         // The bird is pinned to the Plank owning the target, not the target object, because the
         // target is destroyed next.
-        _attachedPlank = _hit.transform.parent.gameObject.GetComponentInParent<Plank>().transform.gameObject;
+        _attachedPlank = _hit.transform.parent.gameObject.GetComponentInParent<Plank>().gameObject;
         transform.parent = _attachedPlank.transform;
         _hit.transform.gameObject.GetComponentInParent<Target>().DestroySelf();
         trajectoryRenderer.transform.position = transform.position + Vector3.back * 0.25f;
@@ -845,7 +841,7 @@ public class Woodpecker : MonoBehaviour {
         // miss analytics.
         _previousAttachedPlank = _attachedPlank;
         _attachedPlank = null;
-        this.transform.transform.SetParent(null);
+        transform.SetParent(null);
         emote = true;
 
         iTween.MoveTo(woodpeckerBeak, iTween.Hash("z", -0.25f, "isLocal", true, "time", 0.09f, "easeType", iTween.EaseType.easeOutCirc));
@@ -1032,9 +1028,6 @@ public class Woodpecker : MonoBehaviour {
         yield return Detatch(false);
         _rigidbody.isKinematic = true;
 
-        GameObject _currentPlank = _previousAttachedPlank;
-        int _index = _gameManager.plankManager.activePlanks.IndexOf(_currentPlank.GetComponent<Plank>());
-
         // On tutorial planks the destination is the plank's superguide spawn; if that spawn is
         // missing, the earlier target is reused.
         if (previousAttachedPlank.GetComponent<Plank>().TutTargets)
@@ -1077,7 +1070,7 @@ public class Woodpecker : MonoBehaviour {
         AllowInput = true;
     }
 
-    void DrawTraject(Vector2 startVelocity)
+    void DrawTrajectory(Vector2 startVelocity)
     {
         // Point count scales with how far past the minimum the drag reaches, up to 35 points, or
         // 45 during a power jump. At or below the minimum drag the count is 0 and no preview
@@ -1122,7 +1115,7 @@ public class Woodpecker : MonoBehaviour {
     {
         if (superJump == true)
         {
-            if (CalculateTrajecotryLength(_segment) > 20 )
+            if (CalculateTrajectoryLength(_segment) > 20 )
             {
                 trajectoryRenderer.positionCount = _segment;
                 return true;
@@ -1130,7 +1123,7 @@ public class Woodpecker : MonoBehaviour {
         }
         else
         {
-            if (CalculateTrajecotryLength(_segment) > 10)
+            if (CalculateTrajectoryLength(_segment) > 10)
             {
                 trajectoryRenderer.positionCount = _segment;
                 return true;
@@ -1143,7 +1136,7 @@ public class Woodpecker : MonoBehaviour {
     /// Sums the distances between consecutive preview points up to _points, giving the path length,
     /// not the straight-line span.
     /// </summary>
-    float CalculateTrajecotryLength(int _points)
+    float CalculateTrajectoryLength(int _points)
     {
         float dist = 0;
 
