@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PlayJobsTests
+public class PlayTests
 {
     static Vector3 At(Play p) => p.Bird.transform.position;
     static int Count(string e) => Yodo1Services.Events.Count(x => x == e + "=1");
@@ -41,7 +41,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void StartJob()
+    public void Start()
     {
         var p = new Play();
         Assert.Matches("Main Menu(?s).*planks=Start Wall@0$", p.Screen);
@@ -60,7 +60,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void PlayJob()
+    public void PlayButton()
     {
         var p = new Play();
         p.FinishTutorialRound();
@@ -73,7 +73,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void JumpJob()
+    public void Jump()
     {
         var p = new Play();
         p.Do("click Play", "tap", "wait 0.3");
@@ -89,7 +89,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void StickJob()
+    public void Stick()
     {
         var p = Normal();
         int n = Count("click_board_success");
@@ -133,7 +133,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void ClimbJob()
+    public void Climbing()
     {
         var p = Normal();
         Climb(p, () => At(p).y > 15);
@@ -158,7 +158,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void TargetsJob()
+    public void Targets()
     {
         var p = Normal();
         Hop(p, "TargetOuter");
@@ -183,7 +183,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void WingsJob()
+    public void Wings()
     {
         var p = Normal();
         Climb(p, () => p.Game.wingList.Count > 0);
@@ -199,7 +199,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void TutorialJob()
+    public void Tutorial()
     {
         var p = new Play();
         p.Do("click Play");
@@ -221,7 +221,7 @@ public class PlayJobsTests
     }
 
     [Fact]
-    public void GameOverJob()
+    public void GameOver()
     {
         var p = new Play();
         p.Do("click Play", "tap", "wait 2.5");

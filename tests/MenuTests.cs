@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuJobsTests
+public class MenuTests
 {
     static bool Blur => Camera.main.GetComponent<PostprocessBlur>().enabled;
     static string StorePage => "https://play.google.com/store/apps/details?id=" + Application.identifier;

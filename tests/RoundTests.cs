@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RoundJobsTests
+public class RoundTests
 {
     // Climbs a normal round past 50 by play: each press sticks on a target of the next plank (power first) and holds to aim the next hop.
     static void Climb(Play p)
